@@ -161,9 +161,7 @@ public class NewGarageScript : MonoBehaviour
         // matches and the panels don't switch.
         for (int i = 0; i < PlayerCar.Length; i++)
         {
-            int x = (PlayerPrefs.GetInt("CarSelected"));
-
-            if (x == i)
+            if (PlayerPrefs.GetInt("CarSelected") == i)
             {
                 carSelectionPanel.SetActive(false);
                 LevelSelectionPanel.SetActive(true);
@@ -347,8 +345,7 @@ public class NewGarageScript : MonoBehaviour
         {
             // progress only reaches 0.9 while loading and jumps to 1 on activation; dividing
             // rescales it, e.g. 0.45 gives 0.5 and "50%".
-            float proc = Mathf.Clamp01(async.progress / .9f);
-            LoadingImage.fillAmount = proc;
+            LoadingImage.fillAmount = Mathf.Clamp01(async.progress / .9f);
             loadingText.text = (LoadingImage.fillAmount * 100).ToString("0") + "%";
            
             yield return null;
