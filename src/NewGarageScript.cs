@@ -59,7 +59,7 @@ public class NewGarageScript : MonoBehaviour
     void Update()
     {
 
-        TotalCoins.text = string.Empty + Coins;
+        TotalCoins.text = Coins.ToString();
         // Car 0 never gets a "buyCar0" key, so this branch runs every frame and overrides the
         // Buy/price UI that changecar shows when stepping back to car 0.
         if (CarCounter == 0)
