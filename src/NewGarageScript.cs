@@ -107,12 +107,12 @@ public class NewGarageScript : MonoBehaviour
             CarCounter++;
 
             // Ownership is the presence of "buyCar" + index; the stored value is never read.
-            if (PlayerPrefs.HasKey(("buyCar" + CarCounter)) == false)
+            if (PlayerPrefs.HasKey("buyCar" + CarCounter) == false)
             {
                 SelectBtn.SetActive(false);
                 BuyBtn.SetActive(true);
                 PriceBox.SetActive(true);
-                Prices.text = (PlayerCarPrices[CarCounter].ToString());
+                Prices.text = PlayerCarPrices[CarCounter].ToString();
             }
             else
             {
@@ -129,12 +129,12 @@ public class NewGarageScript : MonoBehaviour
             PlayerCar[CarCounter].SetActive(false);
             PlayerCar[CarCounter - 1].SetActive(true);
             CarCounter -= 1;
-            if (PlayerPrefs.HasKey(("buyCar" + CarCounter)) == false)
+            if (PlayerPrefs.HasKey("buyCar" + CarCounter) == false)
             {
                 SelectBtn.SetActive(false);
                 BuyBtn.SetActive(true);
                 PriceBox.SetActive(true);
-                Prices.text = (PlayerCarPrices[CarCounter].ToString());
+                Prices.text = PlayerCarPrices[CarCounter].ToString();
             }
             else
             {
